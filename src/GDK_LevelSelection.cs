@@ -162,8 +162,8 @@ public class GDK_LevelSelection : MonoBehaviour {
 	/// </summary>
 	void InitializeAds()
 	{
-		// CurrentScene is never assigned in this class, so these lookups use the enum's default
-		// value.
+		//Cache Current scene
+		CurrentScene = Scenes.LevelSelection;
 		AdType = GDKSettings.GetCurrentSceneAdType (CurrentScene);
 		SequenceID = GDKSettings.GetCurrentSceneSequenceID (CurrentScene);
 		EnableAd = GDKSettings.GetCurrentSceneAdStatus (CurrentScene);

@@ -80,8 +80,8 @@ public class GDK_LoadingScreen : MonoBehaviour {
 	/// </summary>
 	void InitializeAds()
 	{
-		// Ad settings are read for the MainMenu entry, not for the loading scene itself.
-		CurrentScene = Scenes.MainMenu;
+		//Cache Current scene
+		CurrentScene = Scenes.LoadingScreen;
 		AdType = GDKSettings.GetCurrentSceneAdType (CurrentScene);
 		SequenceID = GDKSettings.GetCurrentSceneSequenceID (CurrentScene);
 		EnableAd = GDKSettings.GetCurrentSceneAdStatus (CurrentScene);

@@ -336,7 +336,7 @@ public class GDK_MainMenu : MonoBehaviour {
 	/// </summary>
 	public void OpenMoreGames()
 	{
-		
+		Application.OpenURL (GDKSettings.GetMoreFunURL ());
 	}
 
 	/// <summary>
@@ -344,15 +344,15 @@ public class GDK_MainMenu : MonoBehaviour {
 	/// </summary>
 	public void RateGame()
 	{
-		
+		Application.OpenURL (GDKSettings.GetRateUsURL ());
 	}
 
 	/// <summary>
-	/// Buttons event listener for more games in ios.
+	/// Buttons event listener for like us.
 	/// </summary>
 	public void LikeUs()
 	{
-		
+		Application.OpenURL (GDKSettings.GetFacebookURL ());
 	}
 
 	#region iOS

@@ -156,9 +156,9 @@ public class GDK_SFXController : MonoBehaviour
 		while (i <= 1.0f)
 		{
 			i += step * Time.unscaledDeltaTime;
-			// Both directions lerp toward GamePlayVolume, so the fade-in ends at that level
-			// whichever clip is being switched in.
-			BGAudioSource.volume = Mathf.Lerp(start, GamePlayVolume, i);
+			// The fade-out ends in silence; the fade-in ends at GamePlayVolume whichever clip is
+			// being switched in.
+			BGAudioSource.volume = Mathf.Lerp(start, fadeType == FadeType.In ? GamePlayVolume : 0f, i);
 			yield return new WaitForSecondsRealtime(step * Time.unscaledDeltaTime);
 		}
 

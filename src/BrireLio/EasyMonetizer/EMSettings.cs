@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Sirenix.OdinInspector;
+using BrandNames = GDKSettings.BrandNames;
 
 namespace BrireLio.EasyMonetizer
 {
@@ -153,7 +154,7 @@ namespace BrireLio.EasyMonetizer
 		[Button(ButtonSizes.Large), GUIColor(0f, 1f, 0f, 1f)]
 		[HorizontalGroup("Application/APPLICATION SETTINGS/Buttons", 0f, 0, 0, 0, PaddingRight = 2)]
 		[EnableIf("CanGetIDs")]
-		void GetAdNetworkIDs() { }
+		void GetAdNetworkIDs() { SetupAdNetworkIDs(); }
 
 		[GUIColor(0f, 0.8f, 1f, 1f)]
 		[ResponsiveButtonGroup("Application/APPLICATION SETTINGS/Buttons/Settings/ButtonGroup1")]
@@ -183,7 +184,7 @@ namespace BrireLio.EasyMonetizer
 
 		[ResponsiveButtonGroup("Application/APPLICATION SETTINGS/Buttons/Settings/ButtonGroup2")]
 		[Button("Reset", ButtonSizes.Medium), GUIColor(1f, 0f, 0f, 1f)]
-		void ResetEM() {  }
+		void ResetEM() { ResetAdNetworkIDs(); }
 
 	#endregion
 
@@ -518,6 +519,11 @@ namespace BrireLio.EasyMonetizer
 		void EnableSaveButton()
 		{
 			EnableSave = true;
+		}
+
+		void TogglePluginState()
+		{
+			ToggleCompletePlugin(EnablePlugin);
 		}
 
 	#region OVERRIDE METHODS
