@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using Sirenix.OdinInspector;
@@ -31,7 +32,7 @@ public static class Inspector
 		{
 			foreach (object target in targets)
 			{
-				Inspect(target);
+				Inspect(target, Console.Out);
 			}
 			return;
 		}
@@ -54,6 +55,13 @@ public static class Inspector
 		}
 		else
 		{
+			// A button is pressed on a drawn inspector, so the draw's hooks and validators run first.
+			Inspect(owner, TextWriter.Null);
+			if (!Usable(owner, Method(owner, member)))
+			{
+				Console.WriteLine("Button " + member + " is not usable.");
+				return;
+			}
 			Method(owner, member).Invoke(owner, null);
 			Console.WriteLine("Pressed " + member + ".");
 		}
@@ -76,10 +84,10 @@ public static class Inspector
 		return go == null ? new object[0] : go.GetComponents<MonoBehaviour>();
 	}
 
-	private static void Inspect(object target)
+	private static void Inspect(object target, TextWriter output)
 	{
 		Type type = target.GetType();
-		Console.WriteLine(type.Name + ":");
+		output.WriteLine(type.Name + ":");
 		foreach (MethodInfo method in type.GetMethods(Members).Where(m => m.IsDefined(typeof(OnInspectorGUIAttribute))))
 		{
 			method.Invoke(target, null);
@@ -90,7 +98,7 @@ public static class Inspector
 		}
 		foreach (FieldInfo field in type.GetFields(Members).Where(f => f.IsPublic || f.IsDefined(typeof(SerializeField))))
 		{
-			Console.WriteLine("  " + field.Name + " = " + Format(field.GetValue(target)));
+			output.WriteLine("  " + field.Name + " = " + Format(field.GetValue(target)));
 		}
 		foreach (FieldInfo field in type.GetFields(Members))
 		{
@@ -98,12 +106,12 @@ public static class Inspector
 			if (validate != null)
 			{
 				string message = Validate(target, field, validate);
-				Console.WriteLine("  " + field.Name + (message == null ? ": valid" : ": INVALID, " + message));
+				output.WriteLine("  " + field.Name + (message == null ? ": valid" : ": INVALID, " + message));
 			}
 		}
 		foreach (MethodInfo method in type.GetMethods(Members).Where(m => m.IsDefined(typeof(ButtonAttribute))))
 		{
-			Console.WriteLine("  button " + (method.GetCustomAttribute<ButtonAttribute>().Name ?? method.Name) + " (" + method.Name + "): " + (Usable(target, method) ? "usable" : "not usable"));
+			output.WriteLine("  button " + (method.GetCustomAttribute<ButtonAttribute>().Name ?? method.Name) + " (" + method.Name + "): " + (Usable(target, method) ? "usable" : "not usable"));
 		}
 	}
 
@@ -111,7 +119,7 @@ public static class Inspector
 	/// Runs a validator in its (value) or (value, ref string message) form: null when valid, else
 	/// its message, or the attribute's when it gives none.
 	/// </summary>
-	public static string Validate(object target, FieldInfo field, ValidateInputAttribute validate)
+	private static string Validate(object target, FieldInfo field, ValidateInputAttribute validate)
 	{
 		MethodInfo method = target.GetType().GetMethods(Members).First(m => m.Name == validate.Condition);
 		object[] arguments = method.GetParameters().Length == 2 ? new[] { field.GetValue(target), null } : new[] { field.GetValue(target) };
@@ -122,7 +130,7 @@ public static class Inspector
 	/// <summary>
 	/// A button is usable when shown and enabled by the members its conditions name.
 	/// </summary>
-	public static bool Usable(object target, MethodInfo method)
+	private static bool Usable(object target, MethodInfo method)
 	{
 		return method.GetCustomAttributes<EnableIfAttribute>().All(a => Condition(target, a.MemberName))
 			&& method.GetCustomAttributes<DisableIfAttribute>().All(a => !Condition(target, a.MemberName))

@@ -74,58 +74,67 @@ public static class Program
 		}
 		string argument = words.Length > 1 ? string.Join(" ", words.Skip(1)) : string.Empty;
 		Console.WriteLine("> " + line.Trim());
-		switch (words[0])
+		try
 		{
-			case "click":
-				Button button = Active<Button>(argument).FirstOrDefault(b => b.interactable && b.GetComponent<Image>()?.enabled != false);
-				if (button == null)
-				{
-					Console.WriteLine("No button to click named " + argument + ".");
+			switch (words[0])
+			{
+				case "click":
+					Button button = Active<Button>(argument).FirstOrDefault(b => b.interactable && b.GetComponent<Image>()?.enabled != false);
+					if (button == null)
+					{
+						Console.WriteLine("No button to click named " + argument + ".");
+						return true;
+					}
+					button.onClick.Invoke();
+					break;
+				case "slide":
+					Slider slider = words.Length == 3 ? Active<Slider>(words[1]).FirstOrDefault() : null;
+					if (slider == null)
+					{
+						Console.WriteLine("No slider named " + argument + ".");
+						return true;
+					}
+					slider.value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
+					break;
+				case "key":
+					Engine.PressKey(Enum.Parse<KeyCode>(argument));
+					break;
+				case "answer":
+					if (!NPBinding.UI.Answer(argument))
+					{
+						Console.WriteLine("No open dialog with a button " + argument + ".");
+						return true;
+					}
+					break;
+				case "notify":
+					if (!NPBinding.NotificationService.Deliver(false))
+					{
+						Console.WriteLine("No notification scheduled.");
+					}
+					break;
+				case "wait":
+					Engine.Run(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
+					return !Engine.QuitRequested;
+				case "show":
+					Console.Write(Show());
 					return true;
-				}
-				button.onClick.Invoke();
-				break;
-			case "slide":
-				Slider slider = words.Length == 3 ? Active<Slider>(words[1]).FirstOrDefault() : null;
-				if (slider == null)
-				{
-					Console.WriteLine("No slider named " + argument + ".");
+				case "inspect":
+				case "set":
+				case "press":
+					Inspector.Execute(words);
 					return true;
-				}
-				slider.value = float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture);
-				break;
-			case "key":
-				Engine.PressKey(Enum.Parse<KeyCode>(argument));
-				break;
-			case "answer":
-				if (!NPBinding.UI.Answer(argument))
-				{
-					Console.WriteLine("No open dialog with a button " + argument + ".");
+				case "quit":
+					return false;
+				default:
+					Console.WriteLine("Unknown command " + words[0] + ".");
 					return true;
-				}
-				break;
-			case "notify":
-				if (!NPBinding.NotificationService.Deliver(false))
-				{
-					Console.WriteLine("No notification scheduled.");
-				}
-				break;
-			case "wait":
-				Engine.Run(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
-				return !Engine.QuitRequested;
-			case "show":
-				Console.Write(Show());
-				return true;
-			case "inspect":
-			case "set":
-			case "press":
-				Inspector.Execute(words);
-				return true;
-			case "quit":
-				return false;
-			default:
-				Console.WriteLine("Unknown command " + words[0] + ".");
-				return true;
+			}
+		}
+		catch (Exception e)
+		{
+			// A script's exception is logged and the game goes on, as in the engine.
+			Console.WriteLine("Exception: " + e.GetBaseException());
+			return true;
 		}
 		Engine.Run(SecondsPerCommand);
 		return !Engine.QuitRequested;

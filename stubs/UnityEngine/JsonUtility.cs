@@ -1,5 +1,6 @@
 // Stand-in for the engine's JsonUtility: public and [SerializeField] fields, nested serializable
-// classes, lists, arrays and enums as numbers. Engine object references are not serialized. A
+// classes, lists, arrays and enums as numbers. Engine object references are not serialized (in an
+// array they read as null). A
 // class without a parameterless constructor is made uninitialised, as the engine's serializer does.
 using System;
 using System.Collections;
@@ -38,7 +39,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !typeof(Object).IsAssignableFrom(Element(f.FieldType)))
+					if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsNotSerialized && !typeof(Object).IsAssignableFrom(f.FieldType))
 					{
 						yield return f;
 					}
@@ -77,7 +78,7 @@ namespace UnityEngine
 
 		private static object Read(JsonNode node, Type type, object existing)
 		{
-			if (node == null)
+			if (node == null || typeof(Object).IsAssignableFrom(type))
 			{
 				return type.IsValueType ? Activator.CreateInstance(type) : null;
 			}
@@ -125,6 +126,7 @@ namespace UnityEngine
 			switch (value)
 			{
 				case null:
+				case Object _:
 					return type == typeof(string) ? JsonValue.Create(string.Empty) : null;
 				case string s:
 					return JsonValue.Create(s);
