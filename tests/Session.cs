@@ -106,5 +106,9 @@ public sealed class Session : IDisposable
 	public void Dispose()
 	{
 		Console.SetOut(Out);
+		if (Directory.Exists(Application.persistentDataPath))
+		{
+			Directory.Delete(Application.persistentDataPath, true);
+		}
 	}
 }

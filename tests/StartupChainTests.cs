@@ -47,13 +47,12 @@ public class StartupChainTests
 	public void ChainStopsOnErrorsAndRetriesOnlyNetworkErrors(string data, string error, int times)
 	{
 		string proxy = null;
-		WebApplication server = data == null ? null : Serve(data, out proxy);
+		using WebApplication server = data == null ? null : Serve(data, out proxy);
 		using Session session = new Session(proxy).Start();
 		session.Run("wait 61");
 		Assert.Equal(times, Regex.Matches(session.Log.ToString(), Regex.Escape(error)).Count);
 		Assert.NotNull(Session.Find("GDK_Initializer"));
 		Assert.Equal("AdMob", EMSettings.GetPrimaryInterstitialAdSequenceName(0));
 		Assert.Equal(2, EMSettings.GetInterstitialSequencesLength());
-		server?.DisposeAsync().AsTask().Wait();
 	}
 }

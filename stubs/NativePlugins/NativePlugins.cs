@@ -140,13 +140,11 @@ namespace VoxelBusters.NativePlugins
 		public static event ReceivedNotificationResponse DidReceiveLocalNotificationEvent;
 		public static event ReceivedNotificationResponse DidReceiveRemoteNotificationEvent;
 
-		public NotificationType RegisteredTypes { get; private set; }
 		public readonly Dictionary<string, CrossPlatformNotification> Scheduled = new Dictionary<string, CrossPlatformNotification>();
 		private int NextID;
 
 		public void RegisterNotificationTypes(NotificationType _notificationTypes)
 		{
-			RegisteredTypes = _notificationTypes;
 		}
 
 		public string ScheduleLocalNotification(CrossPlatformNotification _notification)

@@ -39,11 +39,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !IsNull(o);
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Object o ? this == o : other == null && Destroyed;
@@ -209,7 +204,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> Children = new List<Transform>();
 		private Transform Parent;
@@ -225,11 +220,6 @@ namespace UnityEngine
 			get { return Parent == null ? this : Parent.root; }
 		}
 
-		public int childCount
-		{
-			get { return Children.Count; }
-		}
-
 		public void SetParent(Transform newParent)
 		{
 			Parent?.Children.Remove(this);
@@ -238,19 +228,9 @@ namespace UnityEngine
 			Engine.Refresh(gameObject);
 		}
 
-		public Transform GetChild(int index)
-		{
-			return Children[index];
-		}
-
 		public Transform Find(string childName)
 		{
 			return Children.FirstOrDefault(c => c.gameObject.name == childName);
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return Children.ToList().GetEnumerator();
 		}
 	}
 
