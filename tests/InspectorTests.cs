@@ -75,7 +75,11 @@ public class InspectorTests
 		Assert.Contains("Button GetAdNetworkIDs is not usable.", log);
 		Assert.Contains("(SyncNetworkData): not usable", log);
 		Assert.Null(EMSettings.FetchAdMobIDs());
-		Assert.DoesNotContain("Exception", Commands(session, "set EMSettings EnablePlugin False"));
+		bool[] Switches() => new[] { settings.AdMob, settings.AdColony, settings.AppLovin, settings.FacebookAds, settings.Heyzap, settings.Leadbolt, settings.RavenAds, settings.UnityAds, settings.Vungle };
+		session.Run("set EMSettings EnablePlugin False");
+		Assert.All(Switches(), Assert.False);
+		session.Run("set EMSettings EnablePlugin True");
+		Assert.All(Switches(), Assert.True);
 	}
 
 	[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using BrireLio.EasyMonetizer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -274,6 +275,12 @@ public class PlayerJobTests
 		Assert.Null(Session.Find("CrossPromoInterstitial"));
 		Assert.True(RavenAdsHandler.Instance.IsInterstitialReady);
 		Assert.NotEqual(shown, RavenAdsHandler.Instance.ISS_Pos);
+
+		session.Run("click Back");
+		GDKSettings.SetCrossPromoEnabled(true);
+		session.Run("click Play", "wait 2", "click InterstitialAd");
+		Assert.Equal(2, Regex.Matches(session.Log.ToString(), "cross-promo interstitial shown").Count);
+		Assert.Equal(EasyMonetizer.Instance.CrossPromoData[1 - shown].PlayStoreRateUsURL, Application.OpenedURLs.Last());
 	}
 
 	[Fact]

@@ -55,4 +55,22 @@ public class StartupChainTests
 		Assert.Equal("AdMob", EMSettings.GetPrimaryInterstitialAdSequenceName(0));
 		Assert.Equal(2, EMSettings.GetInterstitialSequencesLength());
 	}
+
+	[Theory]
+	[InlineData("oblerix-7f3c9a21-d4e8-4b6a-9c0f-52e1b7a8d3f6", "Ad Sequence Record Synced To Server.", "Ad Sequence Record Fetched From Server.", "UnityAds")]
+	[InlineData("oblerix-00000000-0000-0000-0000-000000000000", "Invalid Project Record", "Ad Sequence Record Not Found", "AdMob")]
+	public void SyncStoresTheSequencesForTheNextStartUp(string signature, string reply, string next, string primary)
+	{
+		using WebApplication server = Serve("[" + Record + ",\"scenes\":[{\"useIt\":0,\"sceneName\":\"MainMenu\",\"adType\":0}]}]", out string proxy);
+		using (Session session = new Session(proxy).Start())
+		{
+			((EMSettings)Resources.Load("BrireLio/EasyMonetizer/EMSettings")).InterstitialAdSequences[0].PrimaryNetwork = AdSequence.AdvertType.UnityAds;
+			session.Run("set EMSettings UserSignature " + signature, "press EMSettings SyncNetworkData");
+			Assert.Contains(reply, session.Log.ToString());
+		}
+		using Session again = new Session(proxy).Start();
+		Assert.Contains(next, again.Log.ToString());
+		Assert.Equal(primary, EMSettings.GetPrimaryInterstitialAdSequenceName(0));
+		Assert.Equal(2, EMSettings.GetInterstitialSequencesLength());
+	}
 }

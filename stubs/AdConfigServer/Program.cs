@@ -1,9 +1,10 @@
-// Stand-in for the ad configuration server that GDK_Initializer posts to: serves its three paths
-// from a JSON file of project records (projects.json beside the build, or --data FILE), looked up
-// by signature, bundle id and platform. It takes requests sent to it as a proxy, which is how the
+// Stand-in for the ad configuration server that GDK_Initializer and EMSettings post to: serves
+// their four paths from a JSON file of project records (projects.json beside the build, or
+// --data FILE), looked up by signature, bundle id and platform. It takes requests sent to it as a proxy, which is how the
 // game's --proxy setting reaches it.
 using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -46,7 +47,8 @@ public static class AdConfigServer
 	/// </summary>
 	private static IResult Reply(string file, IFormCollection form, string dataFile)
 	{
-		JsonNode record = JsonNode.Parse(File.ReadAllText(dataFile)).AsArray().FirstOrDefault(p =>
+		JsonArray records = JsonNode.Parse(File.ReadAllText(dataFile)).AsArray();
+		JsonNode record = records.FirstOrDefault(p =>
 			(string)p["signature"] == form["signature"] && (string)p["bundleId"] == form["bundleId"] && (string)p["platform"] == form["platform"]);
 		if (record == null)
 		{
@@ -60,6 +62,11 @@ public static class AdConfigServer
 				return Results.Text(record["scenes"]?.ToJsonString() ?? "No Data Synced");
 			case "getNetworkData.php":
 				return Results.Text(record["network"]?.ToJsonString() ?? "No Data");
+			case "syncNetworkData.php":
+				// The posted sequences become the record's network entries.
+				record["network"] = JsonNode.Parse(form["network"]);
+				File.WriteAllText(dataFile, records.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+				return Results.Text("Network Data Synced");
 		}
 		return Results.NotFound();
 	}

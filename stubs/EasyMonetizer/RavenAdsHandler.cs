@@ -21,8 +21,13 @@ namespace BrireLio.EasyMonetizer
 		{
 			if (Instance != null)
 			{
-				// The copy a later scene brings goes, with the interstitial it was handed.
-				if (InterstitialAd != null)
+				// The copy a later scene brings goes. The kept handler takes its interstitial when its
+				// own is gone; otherwise that interstitial goes too.
+				if (Instance.InterstitialAd == null)
+				{
+					Instance.InterstitialAd = InterstitialAd;
+				}
+				else if (InterstitialAd != null)
 				{
 					DestroyImmediate(InterstitialAd.transform.root.gameObject);
 				}

@@ -164,6 +164,14 @@ namespace UnityEngine
 		public string text { get; private set; } = string.Empty;
 		public string error { get; private set; }
 
+		/// <summary>
+		/// Always true: the request ends before the constructor returns.
+		/// </summary>
+		public bool isDone
+		{
+			get { return true; }
+		}
+
 		public WWW(string url, WWWForm form)
 		{
 			try

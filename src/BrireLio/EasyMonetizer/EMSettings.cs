@@ -159,7 +159,62 @@ namespace BrireLio.EasyMonetizer
 		[GUIColor(0f, 0.8f, 1f, 1f)]
 		[ResponsiveButtonGroup("Application/APPLICATION SETTINGS/Buttons/Settings/ButtonGroup1")]
 		[Button("Sync Network Data", ButtonSizes.Large), EnableIf("CanGetIDs")]
-		void SyncNetworkData() { }
+		void SyncNetworkData()
+		{
+			// The four sequences go as one list in the shape that the start-up fetch reads back.
+			List<GDK_Initializer.NetworkAdData> network = new List<GDK_Initializer.NetworkAdData>();
+			AddNetworkData(network, NetworkAdType.Banner, BannerAdSequences);
+			AddNetworkData(network, NetworkAdType.Interstitial, InterstitialAdSequences);
+			AddNetworkData(network, NetworkAdType.RewardedVideo, RewardedAdSequences);
+			AddNetworkData(network, NetworkAdType.NativeAd, NativeAdSequences);
+
+			WWWForm form = new WWWForm();
+			form.AddField("signature", UserSignature);
+			form.AddField("bundleId", Application.identifier);
+			form.AddField("platform", GDKSettings.GetCurrentPlatform());
+			form.AddField("network", JsonHelper.ToJson(network.ToArray()));
+			WWW www = new WWW(GetSyncNetworkDataURL(), form);
+			// The inspector has no coroutines, so the button waits for the reply.
+			while (!www.isDone)
+			{
+			}
+
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				GDKSettings.ShowError("Sync Failed! Check internet Connection | ERROR->" + www.error);
+			}
+			else if (www.text.Contains("Invalid"))
+			{
+				GDKSettings.ShowError("Project Record Not Found ! Ad Sequences Not Synced | ERROR-> " + www.text);
+			}
+			else
+			{
+				GDKSettings.ShowMessage("Ad Sequence Record Synced To Server.");
+			}
+		}
+
+		/// <summary>
+		/// Adds one entry per sequence: its type's name, index, network numbers and Alt as 0 or 1.
+		/// </summary>
+		static void AddNetworkData(List<GDK_Initializer.NetworkAdData> network, NetworkAdType adType, IEnumerable<AdSequence> sequences)
+		{
+			foreach (AdSequence seq in sequences)
+			{
+				network.Add(new GDK_Initializer.NetworkAdData
+				{
+					AdType = adType.ToString(),
+					AdIndex = seq.Index,
+					PrimaryValue = (int)seq.PrimaryNetwork,
+					SecondaryValue = (int)seq.SecondaryNetwork,
+					Alt = seq.Alt ? 1 : 0
+				});
+			}
+		}
+
+		private string GetSyncNetworkDataURL()
+		{
+			return "http://adconfig.example/products/easypromoter/files/syncNetworkData.php";
+		}
 
 		/// <summary>
 		/// The two Save buttons share a label and slot. ShowIf and HideIf on EnableSave make
@@ -529,43 +584,43 @@ namespace BrireLio.EasyMonetizer
 	#region OVERRIDE METHODS
 		public static void ToggleUnityAnalytics(bool state)
 		{
-
+			Instance.UnityAnalytics = state;
 		}
 		public static void ToggleAdMob(bool state)
 		{
-
+			Instance.AdMob = state;
 		}
 		public static void ToggleAdColony(bool state)
 		{
-
+			Instance.AdColony = state;
 		}
 		public static void ToggleAppLovin(bool state)
 		{
-
+			Instance.AppLovin = state;
 		}
 		public static void ToggleFacebookAds(bool state)
 		{
-
+			Instance.FacebookAds = state;
 		}
 		public static void ToggleHeyzap(bool state)
 		{
-
+			Instance.Heyzap = state;
 		}
 		public static void ToggleLeadbolt(bool state)
 		{
-
+			Instance.Leadbolt = state;
 		}
 		public static void ToggleRavenAds(bool state)
 		{
-
+			Instance.RavenAds = state;
 		}
 		public static void ToggleUnityAds(bool state)
 		{
-
+			Instance.UnityAds = state;
 		}
 		public static void ToggleVungle(bool state)
 		{
-
+			Instance.Vungle = state;
 		}
 
 		/// <summary>
