@@ -1,7 +1,7 @@
 // Stand-in for the ad configuration server that GDK_Initializer and EMSettings post to: serves
 // their four paths from a JSON file of project records (projects.json beside the build, or
-// --data FILE), looked up by signature, bundle id and platform. It takes requests sent to it as a proxy, which is how the
-// game's --proxy setting reaches it.
+// --data FILE), looked up by signature, bundle id and platform. It takes requests sent to it as
+// a proxy, which is how the game's --proxy setting reaches it.
 using System.IO;
 using System.Linq;
 using System.Text.Json;
