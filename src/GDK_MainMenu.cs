@@ -167,7 +167,7 @@ public class GDK_MainMenu : MonoBehaviour {
 	void Update()
 	{
 		//Listen to escape key to get exit screen
-		if (Application.platform.Equals (RuntimePlatform.Android) && Input.GetKey (KeyCode.Escape)) {
+		if (Application.platform.Equals (RuntimePlatform.Android) && Input.GetKeyDown (KeyCode.Escape)) {
 			OpenExitScreen ();
 		}
 	}

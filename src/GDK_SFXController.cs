@@ -147,7 +147,7 @@ public class GDK_SFXController : MonoBehaviour
 	private IEnumerator FadeSwitchAudio(float timer, FadeType fadeType, AudioClip audio)
 	{
 		//Fade in AudioManager's audioSources
-		float start = fadeType == FadeType.In ? 0f : 1f;
+		float start = fadeType == FadeType.In ? 0f : BGAudioSource.volume;
 		float i = 0.0f;
 		// Progress rises by unscaled time over timer, so a 0.5 s duration gives a step of 2 per
 		// second, and the fade keeps running while Time.timeScale is 0 and the store is open.
@@ -159,7 +159,7 @@ public class GDK_SFXController : MonoBehaviour
 			// The fade-out ends in silence; the fade-in ends at GamePlayVolume whichever clip is
 			// being switched in.
 			BGAudioSource.volume = Mathf.Lerp(start, fadeType == FadeType.In ? GamePlayVolume : 0f, i);
-			yield return new WaitForSecondsRealtime(step * Time.unscaledDeltaTime);
+			yield return null;
 		}
 
 		//Fade out non reserved uiAudioSource when reserved source fades out before it plays the new clip (fade in)

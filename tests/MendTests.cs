@@ -37,13 +37,15 @@ public class MendTests
 	{
 		using Session session = new Session().Start();
 		session.Run("click Play", "click Next");
-		float quietest = 1f;
+		float quietest = 1f, loudest = 0f;
 		while (Session.Music.clip.name == "MenusMusic" && Engine.FrameCount < 1000)
 		{
 			Engine.Step();
 			quietest = System.Math.Min(quietest, Session.Music.volume);
+			loudest = System.Math.Max(loudest, Session.Music.volume);
 		}
 		Assert.Equal(0f, quietest, 2);
+		Assert.Equal(0.8f, loudest, 2);
 		Engine.Run(1f);
 		Assert.Equal(0.6f, Session.Music.volume, 1);
 	}

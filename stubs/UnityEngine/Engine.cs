@@ -343,8 +343,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds w:
 					return Time.time >= w.Until;
-				case WaitForSecondsRealtime w:
-					return Time.unscaledTime >= w.Until;
 				case AsyncOperation a:
 					return a.isDone;
 				case Coroutine c:
@@ -366,16 +364,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds)
 		{
 			Until = Time.time + seconds;
-		}
-	}
-
-	public sealed class WaitForSecondsRealtime : YieldInstruction
-	{
-		internal readonly float Until;
-
-		public WaitForSecondsRealtime(float seconds)
-		{
-			Until = Time.unscaledTime + seconds;
 		}
 	}
 
@@ -406,7 +394,7 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key)
+		public static bool GetKeyDown(KeyCode key)
 		{
 			return Engine.Keys.Contains(key);
 		}
