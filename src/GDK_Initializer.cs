@@ -142,7 +142,7 @@ public class GDK_Initializer : MonoBehaviour {
 					// NetworkAdType name exactly; unmatched entries are skipped.
 					if (data[i].AdType.Equals (NetworkAdType.Banner.ToString ())) 
 					{
-						EMSettings.OverridBannerNetworkSequence (Convert.ToBoolean (data [i].Alt), data[i].AdIndex, data[i].PrimaryValue, data[i].SecondaryValue);
+						EMSettings.OverrideBannerNetworkSequence (Convert.ToBoolean (data [i].Alt), data[i].AdIndex, data[i].PrimaryValue, data[i].SecondaryValue);
 					}
 					if (data[i].AdType.Equals (NetworkAdType.Interstitial.ToString ())) 
 					{

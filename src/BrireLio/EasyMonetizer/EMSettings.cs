@@ -278,7 +278,7 @@ namespace BrireLio.EasyMonetizer
 
 	#endregion
 
-	#region Rawarded Video
+	#region Rewarded Video
 
 		[FoldoutGroup("Settings/AD NETWORK SEQUENCES/REWARDED ADS")]
 		[TableList(ShowIndexLabels = false, DrawScrollView = false)]
@@ -504,12 +504,7 @@ namespace BrireLio.EasyMonetizer
 			{
 				for (int i = 0; i < BannerAdSequences.Count; i++)
 				{
-					// The element is read, changed and stored back so that the new Index reaches
-					// the list even if the sequence type is a value type. With a struct, changing
-					// the copy alone would be lost.
-					BannerAdSequence ban_seq = BannerAdSequences[i];
-					ban_seq.Index = i;
-					BannerAdSequences[i] = ban_seq;
+					BannerAdSequences[i].Index = i;
 				}
 			}
 
@@ -517,9 +512,7 @@ namespace BrireLio.EasyMonetizer
 			{
 				for (int i = 0; i < InterstitialAdSequences.Count; i++)
 				{
-					InterstitialAdSequence int_seq = InterstitialAdSequences[i];
-					int_seq.Index = i;
-					InterstitialAdSequences[i] = int_seq;
+					InterstitialAdSequences[i].Index = i;
 				}
 			}
 
@@ -527,9 +520,7 @@ namespace BrireLio.EasyMonetizer
 			{
 				for (int i = 0; i < RewardedAdSequences.Count; i++)
 				{
-					RewardedAdSequence vid_seq = RewardedAdSequences[i];
-					vid_seq.Index = i;
-					RewardedAdSequences[i] = vid_seq;
+					RewardedAdSequences[i].Index = i;
 				}
 			}
 
@@ -537,9 +528,7 @@ namespace BrireLio.EasyMonetizer
 			{
 				for (int i = 0; i < NativeAdSequences.Count; i++)
 				{
-					NativeAdSequence nat_seq = NativeAdSequences[i];
-					nat_seq.Index = i;
-					NativeAdSequences[i] = nat_seq;
+					NativeAdSequences[i].Index = i;
 				}
 			}
 		}
@@ -800,7 +789,7 @@ namespace BrireLio.EasyMonetizer
 		/// two entries. The index is stored as given, but in the editor InitializeGDK later
 		/// rewrites it to the list position.
 		/// </summary>
-		public static void OverridBannerNetworkSequence(bool alt, int index, int primary, int secondary)
+		public static void OverrideBannerNetworkSequence(bool alt, int index, int primary, int secondary)
 		{
 			BannerAdSequence seq = new BannerAdSequence
 			{
@@ -930,43 +919,35 @@ namespace BrireLio.EasyMonetizer
 		/// </summary>
 		public static string GetPrimaryBannerAdSequenceName(int index)
 		{
-			BannerAdSequence seq = Instance.BannerAdSequences[index];
-			return seq.PrimaryNetwork.ToString();
+			return Instance.BannerAdSequences[index].PrimaryNetwork.ToString();
 		}
 		public static string GetSecondaryBannerAdSequenceName(int index)
 		{
-			BannerAdSequence seq = Instance.BannerAdSequences[index];
-			return seq.SecondaryNetwork.ToString();
+			return Instance.BannerAdSequences[index].SecondaryNetwork.ToString();
 		}
 		public static string GetPrimaryInterstitialAdSequenceName(int index)
 		{
-			InterstitialAdSequence seq = Instance.InterstitialAdSequences[index];
-			return seq.PrimaryNetwork.ToString();
+			return Instance.InterstitialAdSequences[index].PrimaryNetwork.ToString();
 		}
 		public static string GetSecondaryInterstitialAdSequenceName(int index)
 		{
-			InterstitialAdSequence seq = Instance.InterstitialAdSequences[index];
-			return seq.SecondaryNetwork.ToString();
+			return Instance.InterstitialAdSequences[index].SecondaryNetwork.ToString();
 		}
 		public static string GetPrimaryRewardedVideoAdSequenceName(int index)
 		{
-			RewardedAdSequence seq = Instance.RewardedAdSequences[index];
-			return seq.PrimaryNetwork.ToString();
+			return Instance.RewardedAdSequences[index].PrimaryNetwork.ToString();
 		}
 		public static string GetSecondaryRewardedVideoAdSequenceName(int index)
 		{
-			RewardedAdSequence seq = Instance.RewardedAdSequences[index];
-			return seq.SecondaryNetwork.ToString();
+			return Instance.RewardedAdSequences[index].SecondaryNetwork.ToString();
 		}
 		public static string GetPrimaryNativeAdSequenceName(int index)
 		{
-			NativeAdSequence seq = Instance.NativeAdSequences[index];
-			return seq.PrimaryNetwork.ToString();
+			return Instance.NativeAdSequences[index].PrimaryNetwork.ToString();
 		}
 		public static string GetSecondaryNativeAdequenceName(int index)
 		{
-			NativeAdSequence seq = Instance.NativeAdSequences[index];
-			return seq.SecondaryNetwork.ToString();
+			return Instance.NativeAdSequences[index].SecondaryNetwork.ToString();
 		}
 		#endregion
 
@@ -985,75 +966,51 @@ namespace BrireLio.EasyMonetizer
 			// Builds each network's ID set for Google Play, Amazon and Apple from the matching raw
 			// AdIds. The argument order must match each constructor's parameter order, because all
 			// IDs are strings and a swap would still compile.
-			AdMobIDs admob_GP = new AdMobIDs(Instance.GooglePlayStoreIds.admobAppId, Instance.GooglePlayStoreIds.admobBanner, Instance.GooglePlayStoreIds.admobInterstitial, Instance.GooglePlayStoreIds.admobRewardedVideo, Instance.GooglePlayStoreIds.admobNativeExpress);
-			AdMobGooglePlay = admob_GP;
-			AdMobIDs admob_GA = new AdMobIDs(Instance.AmazonStoreIds.admobAppId, Instance.AmazonStoreIds.admobBanner, Instance.AmazonStoreIds.admobInterstitial, Instance.AmazonStoreIds.admobRewardedVideo, Instance.AmazonStoreIds.admobNativeExpress);
-			AdMobAmazonStore = admob_GA;
-			AdMobIDs admob_GS = new AdMobIDs(Instance.AppleStoreIds.admobAppId, Instance.AppleStoreIds.admobBanner, Instance.AppleStoreIds.admobInterstitial, Instance.AppleStoreIds.admobRewardedVideo, Instance.AppleStoreIds.admobNativeExpress);
-			AdMobAppleStore = admob_GS;
+			AdMobGooglePlay = new AdMobIDs(Instance.GooglePlayStoreIds.admobAppId, Instance.GooglePlayStoreIds.admobBanner, Instance.GooglePlayStoreIds.admobInterstitial, Instance.GooglePlayStoreIds.admobRewardedVideo, Instance.GooglePlayStoreIds.admobNativeExpress);
+			AdMobAmazonStore = new AdMobIDs(Instance.AmazonStoreIds.admobAppId, Instance.AmazonStoreIds.admobBanner, Instance.AmazonStoreIds.admobInterstitial, Instance.AmazonStoreIds.admobRewardedVideo, Instance.AmazonStoreIds.admobNativeExpress);
+			AdMobAppleStore = new AdMobIDs(Instance.AppleStoreIds.admobAppId, Instance.AppleStoreIds.admobBanner, Instance.AppleStoreIds.admobInterstitial, Instance.AppleStoreIds.admobRewardedVideo, Instance.AppleStoreIds.admobNativeExpress);
 			#endregion
 
-			#region AdColomy
-			AdColonyIDs adcol_GP = new AdColonyIDs(Instance.GooglePlayStoreIds.adColonyAppId, Instance.GooglePlayStoreIds.adColonyInterstitalZoneIDZoneId);
-			AdColonyGooglePlay = adcol_GP;
-			AdColonyIDs adcol_GA = new AdColonyIDs(Instance.AmazonStoreIds.adColonyAppId, Instance.AmazonStoreIds.adColonyInterstitalZoneIDZoneId);
-			AdColonyAmazonStore = adcol_GA;
-			AdColonyIDs adcol_GS = new AdColonyIDs(Instance.AppleStoreIds.adColonyAppId, Instance.AppleStoreIds.adColonyInterstitalZoneIDZoneId);
-			AdColonyAppleStore = adcol_GS;
+			#region AdColony
+			AdColonyGooglePlay = new AdColonyIDs(Instance.GooglePlayStoreIds.adColonyAppId, Instance.GooglePlayStoreIds.adColonyInterstitalZoneIDZoneId);
+			AdColonyAmazonStore = new AdColonyIDs(Instance.AmazonStoreIds.adColonyAppId, Instance.AmazonStoreIds.adColonyInterstitalZoneIDZoneId);
+			AdColonyAppleStore = new AdColonyIDs(Instance.AppleStoreIds.adColonyAppId, Instance.AppleStoreIds.adColonyInterstitalZoneIDZoneId);
 			#endregion
 
 			#region AppLovin
-			AppLovinIDs applovin_GP = new AppLovinIDs(Instance.GooglePlayStoreIds.applovinSDKKey);
-			AppLovinGooglePlay = applovin_GP;
-			AppLovinIDs applovin_GA = new AppLovinIDs(Instance.AmazonStoreIds.applovinSDKKey);
-			AppLovinAmazonStore = applovin_GA;
-			AppLovinIDs applovin_GS = new AppLovinIDs(Instance.AppleStoreIds.applovinSDKKey);
-			AppLovinAppleStore = applovin_GS;
+			AppLovinGooglePlay = new AppLovinIDs(Instance.GooglePlayStoreIds.applovinSDKKey);
+			AppLovinAmazonStore = new AppLovinIDs(Instance.AmazonStoreIds.applovinSDKKey);
+			AppLovinAppleStore = new AppLovinIDs(Instance.AppleStoreIds.applovinSDKKey);
 			#endregion
 
 			#region FacebookAds
-			FacebookIDs fb_GP = new FacebookIDs(Instance.GooglePlayStoreIds.facebookBanner, Instance.GooglePlayStoreIds.facebookInterstitial, Instance.GooglePlayStoreIds.facebookRewardedVideo, Instance.GooglePlayStoreIds.facebookNativeAd);
-			FacebookAdsGooglePlay = fb_GP;
-			FacebookIDs fb_GA = new FacebookIDs(Instance.AmazonStoreIds.facebookBanner, Instance.AmazonStoreIds.facebookInterstitial, Instance.AmazonStoreIds.facebookRewardedVideo, Instance.AmazonStoreIds.facebookNativeAd);
-			FacebookAdsAmazonStore = fb_GA;
-			FacebookIDs fb_GS = new FacebookIDs(Instance.AppleStoreIds.facebookBanner, Instance.AppleStoreIds.facebookInterstitial, Instance.AppleStoreIds.facebookRewardedVideo, Instance.AppleStoreIds.facebookNativeAd);
-			FacebookAdsAppleStore = fb_GS;
+			FacebookAdsGooglePlay = new FacebookIDs(Instance.GooglePlayStoreIds.facebookBanner, Instance.GooglePlayStoreIds.facebookInterstitial, Instance.GooglePlayStoreIds.facebookRewardedVideo, Instance.GooglePlayStoreIds.facebookNativeAd);
+			FacebookAdsAmazonStore = new FacebookIDs(Instance.AmazonStoreIds.facebookBanner, Instance.AmazonStoreIds.facebookInterstitial, Instance.AmazonStoreIds.facebookRewardedVideo, Instance.AmazonStoreIds.facebookNativeAd);
+			FacebookAdsAppleStore = new FacebookIDs(Instance.AppleStoreIds.facebookBanner, Instance.AppleStoreIds.facebookInterstitial, Instance.AppleStoreIds.facebookRewardedVideo, Instance.AppleStoreIds.facebookNativeAd);
 			#endregion
 
 			#region HeyZap
-			HeyzapIDs heyzap_GP = new HeyzapIDs(Instance.GooglePlayStoreIds.heyzappublisherID);
-			HeyzapGooglePlay = heyzap_GP;
-			HeyzapIDs heyzap_GA = new HeyzapIDs(Instance.AmazonStoreIds.heyzappublisherID);
-			HeyzapAmazonStore = heyzap_GA;
-			HeyzapIDs heyzap_GS = new HeyzapIDs(Instance.AppleStoreIds.heyzappublisherID);
-			HeyzapAppleStore = heyzap_GS;
+			HeyzapGooglePlay = new HeyzapIDs(Instance.GooglePlayStoreIds.heyzappublisherID);
+			HeyzapAmazonStore = new HeyzapIDs(Instance.AmazonStoreIds.heyzappublisherID);
+			HeyzapAppleStore = new HeyzapIDs(Instance.AppleStoreIds.heyzappublisherID);
 			#endregion
 
 			#region Lead Bolt
-			LeadboltIDs leadbolt_GP = new LeadboltIDs(Instance.GooglePlayStoreIds.leadboltAPIKey);
-			LeadboltGooglePlay = leadbolt_GP;
-			LeadboltIDs leadbolt_GA = new LeadboltIDs(Instance.AmazonStoreIds.leadboltAPIKey);
-			LeadboltAmazonStore = leadbolt_GA;
-			LeadboltIDs leadbolt_GS = new LeadboltIDs(Instance.AppleStoreIds.leadboltAPIKey);
-			LeadboltAppleStore = leadbolt_GS;
+			LeadboltGooglePlay = new LeadboltIDs(Instance.GooglePlayStoreIds.leadboltAPIKey);
+			LeadboltAmazonStore = new LeadboltIDs(Instance.AmazonStoreIds.leadboltAPIKey);
+			LeadboltAppleStore = new LeadboltIDs(Instance.AppleStoreIds.leadboltAPIKey);
 			#endregion
 
 			#region UnityAds
-			UnityAdsIDs unity_GP = new UnityAdsIDs(Instance.GooglePlayStoreIds.unityAdsAppId);
-			UnityAdsGooglePlay = unity_GP;
-			UnityAdsIDs unity_GA = new UnityAdsIDs(Instance.AmazonStoreIds.unityAdsAppId);
-			UnityAdsAmazonStore = unity_GA;
-			UnityAdsIDs unity_GS = new UnityAdsIDs(Instance.AppleStoreIds.unityAdsAppId);
-			UnityAdsAppleStore = unity_GS;
+			UnityAdsGooglePlay = new UnityAdsIDs(Instance.GooglePlayStoreIds.unityAdsAppId);
+			UnityAdsAmazonStore = new UnityAdsIDs(Instance.AmazonStoreIds.unityAdsAppId);
+			UnityAdsAppleStore = new UnityAdsIDs(Instance.AppleStoreIds.unityAdsAppId);
 			#endregion
 
 			#region Vungle
-			VungleIDs vungle_GP = new VungleIDs(Instance.GooglePlayStoreIds.vungleAppId, Instance.GooglePlayStoreIds.vungleInterstitialPlacementID, Instance.GooglePlayStoreIds.vungleRewardedVideoPlacementID);
-			VungleGooglePlay = vungle_GP;
-			VungleIDs vungle_GA = new VungleIDs(Instance.AmazonStoreIds.vungleAppId, Instance.AmazonStoreIds.vungleInterstitialPlacementID, Instance.AmazonStoreIds.vungleRewardedVideoPlacementID);
-			VungleAmazonStore = vungle_GA;
-			VungleIDs vungle_GS = new VungleIDs(Instance.AppleStoreIds.vungleAppId, Instance.AppleStoreIds.vungleInterstitialPlacementID, Instance.AppleStoreIds.vungleRewardedVideoPlacementID);
-			VungleAppleStore = vungle_GS;
+			VungleGooglePlay = new VungleIDs(Instance.GooglePlayStoreIds.vungleAppId, Instance.GooglePlayStoreIds.vungleInterstitialPlacementID, Instance.GooglePlayStoreIds.vungleRewardedVideoPlacementID);
+			VungleAmazonStore = new VungleIDs(Instance.AmazonStoreIds.vungleAppId, Instance.AmazonStoreIds.vungleInterstitialPlacementID, Instance.AmazonStoreIds.vungleRewardedVideoPlacementID);
+			VungleAppleStore = new VungleIDs(Instance.AppleStoreIds.vungleAppId, Instance.AppleStoreIds.vungleInterstitialPlacementID, Instance.AppleStoreIds.vungleRewardedVideoPlacementID);
 			#endregion
 		}
 
