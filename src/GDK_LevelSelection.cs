@@ -208,14 +208,14 @@ public class GDK_LevelSelection : MonoBehaviour {
 			LevelButtons.Add (levels [i]);
 		}
 
-		LevelButtons = LevelButtons.OrderBy (x => int.Parse(x.gameObject.name.ToString())).ToList();
+		LevelButtons = LevelButtons.OrderBy (x => int.Parse(x.gameObject.name)).ToList();
 		for (int i = 0; i < LevelButtons.Count; i++) {
 			
 			//Set Level Label
 			int Level = i + 1;
 
 			if (EnableDynamicLabels) {
-				LevelButtons [i].GetComponentInChildren<Text> ().text = (Level).ToString ();
+				LevelButtons [i].GetComponentInChildren<Text> ().text = Level.ToString ();
 				LevelButtons [i].GetComponentInChildren<Text> ().enabled = true;
 			} else {
 				LevelButtons [i].GetComponentInChildren<Text> ().enabled = false;

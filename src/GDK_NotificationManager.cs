@@ -102,7 +102,7 @@ public class GDK_NotificationManager : MonoBehaviour
         System.Random BodyRandom = new System.Random();
         // Next's upper bound is exclusive, so the index is always a valid slot; an empty Messages
         // array makes the Next call throw, so at least one message is required.
-        int delayTimeIndex = BodyRandom.Next(0, Messages.Length);
+        int messageIndex = BodyRandom.Next(0, Messages.Length);
 
         // Create notification content
         CrossPlatformNotification.iOSSpecificProperties _iOSProperties = new CrossPlatformNotification.iOSSpecificProperties()
@@ -114,14 +114,14 @@ public class GDK_NotificationManager : MonoBehaviour
         CrossPlatformNotification.AndroidSpecificProperties _androidProperties = new CrossPlatformNotification.AndroidSpecificProperties()
         {
             ContentTitle = Title,
-            TickerText = Messages[delayTimeIndex],
+            TickerText = Messages[messageIndex],
             LargeIcon = "Icon.png",
         };
 
         // FireDate uses local time, so the first reminder follows the device clock and time zone.
         var _notification = new CrossPlatformNotification()
         {
-            AlertBody = Messages[delayTimeIndex],
+            AlertBody = Messages[messageIndex],
             FireDate = DateTime.Now.AddSeconds(_fireAfterSec),
             RepeatInterval = _repeatInterval,
             SoundName = "Notification.mp3",

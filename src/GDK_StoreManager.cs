@@ -25,7 +25,7 @@ public class GDK_StoreManager : MonoBehaviour
 	[SerializeField] [FoldoutGroup("UI/UI References")] GameObject StorePanel;
 	[FoldoutGroup("UI/UI References")] [SerializeField] Text Coins;
 	int tempID;
-	string tempIdentifer;
+	string tempIdentifier;
 	CurrencyTypes tempCurrency;
 
 	[FoldoutGroup("StoreManager-Virtual/Virtual Items (In-Game currency)")] [VerticalGroup("StoreManager-Virtual", PaddingTop = 5)]
@@ -89,7 +89,7 @@ public class GDK_StoreManager : MonoBehaviour
 	public class VirtualItem
 	{
 		public string Name;
-		[MultiLinePropertyAttribute(3)]
+		[MultiLineProperty(3)]
 		public string Description;
 		public string Identifier;
 		public CurrencyTypes Currency;
@@ -174,7 +174,7 @@ public class GDK_StoreManager : MonoBehaviour
 	{
 		// A null identifier means no purchase is pending, either because none was queued or
 		// because Cancel cleared it.
-		if (tempIdentifer != null)
+		if (tempIdentifier != null)
 		{
 			switch (tempCurrency)
 			{
@@ -183,9 +183,9 @@ public class GDK_StoreManager : MonoBehaviour
 					break;
 			}
 
-			switch (tempIdentifer)
+			switch (tempIdentifier)
 			{
-				case ("onehundred_bullets"):
+				case "onehundred_bullets":
 					Debug.Log("One Hundred Bullets");
 					break;
 			}
@@ -234,7 +234,7 @@ public class GDK_StoreManager : MonoBehaviour
 
 	private void ShowItemPurchasePrompt(string itemName, string itemPrice, string identifier, CurrencyTypes currency)
 	{
-		tempIdentifer = identifier;
+		tempIdentifier = identifier;
 		tempCurrency = currency;
 
 		string title = "Confirm your purchase";
@@ -256,7 +256,7 @@ public class GDK_StoreManager : MonoBehaviour
 		else if (_buttonPressed == "Cancel")
 		{
 			tempID = 0;
-			tempIdentifer = null;
+			tempIdentifier = null;
 		}
 	}
 
