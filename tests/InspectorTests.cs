@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The editor jobs (E1 to E4) through the host's inspect, set and press commands.
+/// The editor jobs through the host's inspect, set and press commands.
 /// </summary>
 public class InspectorTests
 {
@@ -29,7 +29,7 @@ public class InspectorTests
 	[InlineData("Icon", "", "Icon: INVALID, Please assign an icon !")]
 	[InlineData("Icon", "icon", "Icon: valid")]
 	[InlineData("AppleID", "", "AppleID: INVALID, Please enter an Apple ID")]
-	public void E1_GDKSettingsValidatorsJudgeTheirFields(string field, string value, string verdict)
+	public void GDKSettingsValidatorsJudgeTheirFields(string field, string value, string verdict)
 	{
 		using Session session = new Session().Start();
 		Assert.Contains(verdict, Commands(session, "set GDKSettings " + field + " " + value, "inspect GDKSettings"));
@@ -43,7 +43,7 @@ public class InspectorTests
 	[InlineData("IxdaVo", "com.ixdavo.game", true)]
 	[InlineData("IxdaVo", "com.pribevia.game", true)]
 	[InlineData("IxdaVo", "com.quavotix.game", false)]
-	public void E1_BundleIdentifierHoldsTheBrandsToken(string brand, string identifier, bool valid)
+	public void BundleIdentifierHoldsTheBrandsToken(string brand, string identifier, bool valid)
 	{
 		using Session session = new Session().Start();
 		Application.identifier = identifier;
@@ -52,7 +52,7 @@ public class InspectorTests
 	}
 
 	[Fact]
-	public void E2_EMSettingsInspectorGatesButtonsRenumbersAndFillsIDs()
+	public void EMSettingsInspectorGatesButtonsRenumbersAndFillsIDs()
 	{
 		using Session session = new Session().Start();
 		EMSettings settings = (EMSettings)Resources.Load("BrireLio/EasyMonetizer/EMSettings");
@@ -83,7 +83,7 @@ public class InspectorTests
 	}
 
 	[Fact]
-	public void E3_StoreManagerTakesConsumablesFromNPSettingsWithTheirBillingIndex()
+	public void StoreManagerTakesConsumablesFromNPSettingsWithTheirBillingIndex()
 	{
 		using Session session = new Session().Start();
 		session.Run("press GDK_StoreManager GetIdentifiers");
@@ -92,7 +92,7 @@ public class InspectorTests
 	}
 
 	[Fact]
-	public void E4_NotificationTitleShowsTheProductName()
+	public void NotificationTitleShowsTheProductName()
 	{
 		using Session session = new Session().Start();
 		session.Run("set GDK_NotificationManager Title Other", "inspect GDK_NotificationManager");

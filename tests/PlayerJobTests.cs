@@ -9,7 +9,7 @@ using VoxelBusters.NativePlugins;
 using Xunit;
 
 /// <summary>
-/// One test a player job (J2 to J20), driven through the host's commands on its scenes.
+/// One test a player job, driven through the host's commands on its scenes.
 /// </summary>
 public class PlayerJobTests
 {
@@ -19,7 +19,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J2_MainMenuOpensOnSavedDataAndSkipsTheInterstitialOnlyOnTheFirstVisit()
+	public void MainMenuOpensOnSavedDataAndSkipsTheInterstitialOnlyOnTheFirstVisit()
 	{
 		using Session session = new Session().Saved(coins: 120).Start();
 		Assert.Equal("120", TextOf("Coins"));
@@ -38,7 +38,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J3_PlayAndSurvivalLoadTheirScenesAfterTheFade()
+	public void PlayAndSurvivalLoadTheirScenesAfterTheFade()
 	{
 		using Session session = new Session().Start();
 		Session.Find("Play").GetComponent<Button>().onClick.Invoke();
@@ -54,7 +54,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J4_SettingsPanelAppliesAndDiscardsVolumes()
+	public void SettingsPanelAppliesAndDiscardsVolumes()
 	{
 		using Session session = new Session().Saved(music: -10f, sfx: -5f).Start();
 		session.Run("click Settings");
@@ -71,7 +71,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J5_ExitDialogOpensFromTheBackKeyClosesAndQuits()
+	public void ExitDialogOpensFromTheBackKeyClosesAndQuits()
 	{
 		using Session session = new Session().Start();
 		session.Run("key Escape");
@@ -83,7 +83,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J6_FreeCoinsGiveFiftyToOneHundred()
+	public void FreeCoinsGiveFiftyToOneHundred()
 	{
 		using Session session = new Session().Saved(coins: 10).Start();
 		session.Run("click FreeCoins");
@@ -94,7 +94,7 @@ public class PlayerJobTests
 	[Theory]
 	[InlineData("COMPLETED", true)]
 	[InlineData("CLOSED", false)]
-	public void J7_ShareSheetThanksUnlessClosed(string answer, bool thanked)
+	public void ShareSheetThanksUnlessClosed(string answer, bool thanked)
 	{
 		using Session session = new Session().Start();
 		session.Run("click Share");
@@ -106,7 +106,7 @@ public class PlayerJobTests
 	[Theory]
 	[InlineData("Pixel 7", "market://search?q=pub:ObleRix", "market://details?id=com.oblerix.coindash")]
 	[InlineData("Amazon Fire HD", "amzn://apps/android?s=com.oblerix&showAll=1", "amzn://apps/android?p=com.oblerix.coindash")]
-	public void J8_MoreGamesRateUsAndLikeUsOpenTheirURLs(string deviceModel, string moreGames, string rateUs)
+	public void MoreGamesRateUsAndLikeUsOpenTheirURLs(string deviceModel, string moreGames, string rateUs)
 	{
 		using Session session = new Session().Start();
 		SystemInfo.deviceModel = deviceModel;
@@ -115,7 +115,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J9_PrivacyShowsTheConsentDialogue()
+	public void PrivacyShowsTheConsentDialogue()
 	{
 		using Session session = new Session().Start();
 		session.Run("click Privacy");
@@ -125,7 +125,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J10_RemoveAdsAndRestoreFailUnpaidAndAdsStayOn()
+	public void RemoveAdsAndRestoreFailUnpaidAndAdsStayOn()
 	{
 		using Session session = new Session().Start();
 		session.Run("click RemoveAds");
@@ -136,7 +136,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J11_ResetGameDeletesProgress()
+	public void ResetGameDeletesProgress()
 	{
 		using Session session = new Session().Saved(coins: 300, level: 4).Start();
 		session.Run("click ResetGame");
@@ -147,7 +147,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J12_PlayersLoadsPlayerSelection()
+	public void PlayersLoadsPlayerSelection()
 	{
 		using Session session = new Session().Start();
 		session.Run("click Players");
@@ -155,7 +155,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J13_StoreSellsForCoinsAndCloses()
+	public void StoreSellsForCoinsAndCloses()
 	{
 		using Session session = new Session().Saved(coins: 150).Start();
 		session.Run("click Store");
@@ -174,7 +174,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J14_LevelSelectionSelectsTheSavedLevelAndMovesOn()
+	public void LevelSelectionSelectsTheSavedLevelAndMovesOn()
 	{
 		using Session session = new Session().Saved(level: 3).Start();
 		session.Run("click Play");
@@ -194,7 +194,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J15_LoadingScreenFillsTheBarAndActivatesTheScene()
+	public void LoadingScreenFillsTheBarAndActivatesTheScene()
 	{
 		using Session session = new Session().Start();
 		session.Run("click Play", "click Next");
@@ -209,7 +209,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J16_MusicAndSoundFollowTheGame()
+	public void MusicAndSoundFollowTheGame()
 	{
 		using Session session = new Session().Saved(music: -12f, sfx: -3f).Start();
 		Assert.Equal(-12f, Session.Mixer("MusicVolume"));
@@ -222,7 +222,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J17_DailyReminderReplacesOldOnesAndLogsCallbacks()
+	public void DailyReminderReplacesOldOnesAndLogsCallbacks()
 	{
 		using Session session = new Session();
 		NPBinding.NotificationService.ScheduleLocalNotification(new CrossPlatformNotification { AlertBody = "old" });
@@ -243,7 +243,7 @@ public class PlayerJobTests
 	[InlineData(RuntimePlatform.Android, "Pixel 7", "market://details?id=com.sample.racer")]
 	[InlineData(RuntimePlatform.Android, "amazon KFTT", "amzn://apps/android?p=com.sample.racer")]
 	[InlineData(RuntimePlatform.IPhonePlayer, "iPhone14,2", "itms-apps://itunes.apple.com/app/id1000000001")]
-	public void J18_IconAdOpensThePromotedAppForTheDevice(RuntimePlatform platform, string deviceModel, string url)
+	public void IconAdOpensThePromotedAppForTheDevice(RuntimePlatform platform, string deviceModel, string url)
 	{
 		using Session session = new Session().Start();
 		Application.platform = platform;
@@ -254,7 +254,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J19_CrossPromoInterstitialPausesUntilDismissed()
+	public void CrossPromoInterstitialPausesUntilDismissed()
 	{
 		using Session session = new Session().Start();
 		GDKSettings.SetCrossPromoEnabled(true);
@@ -284,7 +284,7 @@ public class PlayerJobTests
 	}
 
 	[Fact]
-	public void J20_NativeAdOnTheLoadingScreenOpensThePromotedApp()
+	public void NativeAdOnTheLoadingScreenOpensThePromotedApp()
 	{
 		using Session session = new Session().Start();
 		GDKSettings.SetCrossPromoEnabled(true);

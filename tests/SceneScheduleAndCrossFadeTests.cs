@@ -3,10 +3,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The mended slips: each scene reads its own schedule entry, and the music fades out to silence
-/// before the gameplay clip starts. (The URL buttons are J8's test.)
+/// Each scene reads its own schedule entry, and the music fades out to silence before the
+/// gameplay clip starts.
 /// </summary>
-public class MendTests
+public class SceneScheduleAndCrossFadeTests
 {
 	private static List<GDKSettings.advertisementSettings> Schedule
 	{
